@@ -10,6 +10,7 @@ using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using System.IO;
 using System.Text;
+namespace ASP {
 public partial class Home : System.Web.UI.Page
 {
     SqlConnection con = new SqlConnection();
@@ -700,4 +701,5 @@ public partial class Home : System.Web.UI.Page
         sw.WriteLine(sb.ToString());
         sw.Close();
     }
+}
 }

@@ -1,4 +1,8 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="Home.aspx.cs" Inherits="ASP.Home" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="Home.aspx.cs" Inherits="ASP.Home" EnableSessionState ="True" %>
+<%@ Import Namespace ="System.Data.SqlClient" %>
+<%@ Import Namespace ="System.Data" %>
+<%@ Import Namespace ="System.IO" %>
+<%@ Import Namespace ="System.Xml" %>
 
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 
@@ -34,14 +38,14 @@
                 </td>
                 <td style="width: 100px" align="left">
                         <asp:CheckBox ID="chkUpdate" runat="server" Text="Update" Width="100px" Checked="True" />
-                        <asp:RadioButton ID="rbtn2" runat="server" GroupName="a" Text="Two  Tier " ToolTip="Two Tier " Width="95px" />
+                        <asp:RadioButton ID="rbtn2" runat="server" Checked="True" GroupName="a" Text="Two  Tier " ToolTip="Two Tier " Width="95px" />
                 </td>
                 <td style="width: 100px; height: 22px;" align="left">
                     <asp:CheckBox ID="chkDelete" runat="server" Text="Delete" Width="100px" Checked="True" />
                     <asp:RadioButton ID="rbtn3" runat="server" GroupName="a" Text="Three Tier " ToolTip="Three Tier " /></td>
                 <td style="width: 100px" align="left">
                     <asp:CheckBox ID="chkShow" runat="server" Text="Show" Width="92px" Checked="True" />
-                    <asp:Button ID="Button1" runat="server" Text="Button" OnClick="Button1_Click" /></td>
+                    <asp:Button ID="Button1" runat="server" Text="Create" OnClick="Button1_Click" /></td>
                 <td style="width: 100px">
                 </td>
                 <td style="width: 100px">

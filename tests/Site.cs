@@ -1,0 +1,45 @@
+using System.Diagnostics;
+using System.Net;
+using System.Text.RegularExpressions;
+
+// Runs ./start (the SQL Server stand-in with stubs/schema.sql, fastcgi-mono-server4 and nginx) and drives
+// the page at http://127.0.0.1:8080/Home.aspx as a browser would.
+public sealed class Site : IDisposable
+{
+    public static readonly string Root = FindRoot();
+    public static readonly string SiteDir = Path.Combine(Root, "src");
+    readonly Process start;
+    readonly HttpClient http = new() { BaseAddress = new Uri("http://127.0.0.1:8080/"), Timeout = TimeSpan.FromMinutes(2) };
+
+    public Site()
+    {
+        foreach (var dir in new[] { "BAL", "DAL", "TwoTier" })
+            if (Directory.Exists(Path.Combine(SiteDir, dir))) Directory.Delete(Path.Combine(SiteDir, dir), true);
+        start = Process.Start(Path.Combine(Root, "start"));
+        var until = DateTime.Now.AddMinutes(4);
+        while (true)
+        {
+            try
+            {
+                if (http.GetAsync("Home.aspx").Result.StatusCode == HttpStatusCode.OK) break;
+            }
+            catch (AggregateException) when (DateTime.Now < until && !start.HasExited) { }
+            Thread.Sleep(1000);
+        }
+    }
+
+    public string Page() => http.GetStringAsync("Home.aspx").Result;
+
+    public void Dispose()
+    {
+        start.Kill(true);
+        start.WaitForExit();
+    }
+
+    static string FindRoot()
+    {
+        var dir = AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(dir, "start"))) dir = Path.GetDirectoryName(dir)!;
+        return dir;
+    }
+}
