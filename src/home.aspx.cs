@@ -52,9 +52,9 @@ public partial class Home : System.Web.UI.Page
     private string ClassFilePath(string dirpath)
     {
         // Both paths are made absolute before comparing, so a class name such as "..\x" that
-        // resolves outside the folder fails the prefix test. The trailing backslash stops a
+        // resolves outside the folder fails the prefix test. The trailing separator stops a
         // sibling folder like "DAL2" from matching "DAL".
-        string baseDir = Path.GetFullPath(dirpath).TrimEnd('\\') + "\\";
+        string baseDir = Path.GetFullPath(dirpath).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
         string filePath = Path.GetFullPath(Path.Combine(baseDir, ViewState["ClassName"].ToString() + ".cs"));
         // The comparison ignores case because Windows paths are case-insensitive. Without this
         // check, a typed class name could write a .cs file anywhere the process can write.
@@ -267,9 +267,8 @@ public partial class Home : System.Web.UI.Page
                 
         }
         sb.Append("        SqlHelper.ExecuteNonQuery(ConnectionString, System.Data.CommandType.StoredProcedure," + char.ConvertFromUtf32(34) + "spDelete" + char.ConvertFromUtf32(34) + ", parm);\r\n");
-        // The generated parm array has one element, but the index written here is Rows.Count - 1.
-        // It matches only when the table has exactly one column.
-        sb.Append("        return System.Convert.ToInt32(parm[" + Convert.ToString(Convert.ToInt32(ds.Tables[0].Rows.Count) - 1) + "].Value);\r\n");
+        // The generated parm array has one element, the column Delete sends.
+        sb.Append("        return System.Convert.ToInt32(parm[0].Value);\r\n");
         sb.Append("}\r\n");
         //delete method end
 
@@ -338,13 +337,12 @@ public partial class Home : System.Web.UI.Page
             column_name = ds.Tables[0].Rows[i]["column_name"].ToString();
             data_type = ds.Tables[0].Rows[i]["data_type"].ToString();
             // Type names are compared exactly and are case-sensitive. Any data_type not listed
-            // gets no field. For example, "smallint" as INFORMATION_SCHEMA reports it matches only
-            // the "Smallint" test in TwoTier's property loop, not here.
+            // gets no field.
             if (data_type == "int" || data_type == "bit")
             {
                 sb.Append("   Int32  _" + column_name + ";\r\n ");
             }
-            else if (data_type == "Smallint")
+            else if (data_type == "Smallint" || data_type == "smallint")
             {
                 sb.Append("   Int16  _" + column_name + ";\r\n ");
             }
@@ -355,10 +353,7 @@ public partial class Home : System.Web.UI.Page
             }
             else if (data_type == "numeric" || data_type == "money")
             {
-                // The field is Double, but the property written for the same column is Decimal.
-                // The generated getter and setter return and assign the field as it is, so that
-                // pair has to convert between the two types.
-                sb.Append("   Double  _" + column_name + ";\r\n ");
+                sb.Append("   Decimal  _" + column_name + ";\r\n ");
 
             }
             else if (data_type == "datetime")
@@ -391,7 +386,7 @@ public partial class Home : System.Web.UI.Page
                 sb.Append(" public Int32 " + column_name1 + "\r\n ");
 
             }
-            else if (data_type1 == "Smallint")
+            else if (data_type1 == "Smallint" || data_type1 == "smallint")
             {
                 sb.Append(" public Int16 " + column_name1 + "\r\n ");
             }
@@ -500,7 +495,7 @@ public partial class Home : System.Web.UI.Page
                 {
                     sb.Append("   Int32  _" + column_name + ";\r\n ");
                 }
-                else if (data_type == "Smallint")
+                else if (data_type == "Smallint" || data_type == "smallint")
                 {
                     sb.Append("   Int16  _" + column_name + ";\r\n ");
 
@@ -512,7 +507,7 @@ public partial class Home : System.Web.UI.Page
                 }
                 else if (data_type == "numeric" || data_type == "money")
                 {
-                    sb.Append("   Double  _" + column_name + ";\r\n ");
+                    sb.Append("   Decimal  _" + column_name + ";\r\n ");
 
                 }
                 else if (data_type == "datetime")
@@ -661,7 +656,7 @@ public partial class Home : System.Web.UI.Page
         }
        
         sb.Append("        SqlHelper.ExecuteNonQuery(ConnectionString, System.Data.CommandType.StoredProcedure," + char.ConvertFromUtf32(34) + "spDelete" + char.ConvertFromUtf32(34) + ", parm);\r\n");
-        sb.Append("        return System.Convert.ToInt32(parm[" + Convert.ToString(Convert.ToInt32(ds.Tables[0].Rows.Count) - 1) + "].Value);\r\n");
+        sb.Append("        return System.Convert.ToInt32(parm[0].Value);\r\n");
         sb.Append("}\r\n");
         //delete method end
 

@@ -30,6 +30,23 @@ public sealed class Site : IDisposable
 
     public string Page() => http.GetStringAsync("Home.aspx").Result;
 
+    // Chooses a table, types a class name, picks a tier (rbtn2 or rbtn3) and clicks Create.
+    public (HttpStatusCode Status, string Html) Create(string table, string className, string tier)
+    {
+        string page = Page();
+        var form = Regex.Matches(page, "<input type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]+\" value=\"([^\"]*)\"")
+            .ToDictionary(m => m.Groups[1].Value, m => WebUtility.HtmlDecode(m.Groups[2].Value));
+        form["ddlTable"] = Regex.Match(page, "<option value=\"([^\"]+)\">" + table + "</option>").Groups[1].Value;
+        form["txtClassName"] = className;
+        form["a"] = tier;
+        form["chkSave"] = form["chkUpdate"] = form["chkDelete"] = form["chkShow"] = "on";
+        form["Button1"] = "Create";
+        var response = http.PostAsync("Home.aspx", new FormUrlEncodedContent(form)).Result;
+        return (response.StatusCode, response.Content.ReadAsStringAsync().Result);
+    }
+
+    public static string Generated(string path) => File.ReadAllText(Path.Combine(SiteDir, path));
+
     public void Dispose()
     {
         start.Kill(true);
