@@ -24,6 +24,7 @@ public sealed class Site : IDisposable
                 if (http.GetAsync("Home.aspx").Result.StatusCode == HttpStatusCode.OK) break;
             }
             catch (AggregateException) when (DateTime.Now < until && !start.HasExited) { }
+            if (DateTime.Now > until) throw new TimeoutException("The page did not come up.");
             Thread.Sleep(1000);
         }
     }
