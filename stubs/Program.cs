@@ -56,7 +56,7 @@ void Serve(TcpClient client)
             {
                 0x12 => Prelogin(),
                 0x10 => Login(msg),
-                0x01 => Run(Encoding.Unicode.GetString(msg, BitConverter.ToInt32(msg, 0), msg.Length - BitConverter.ToInt32(msg, 0)), [], false),
+                0x01 => Run(Encoding.Unicode.GetString(msg[BitConverter.ToInt32(msg, 0)..]), [], false), // past ALL_HEADERS
                 0x03 => Rpc(msg),
                 _ => Tokens(w => Done(w, 0xFD, 0x20, 0)), // attention: acknowledge
             };
