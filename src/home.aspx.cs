@@ -27,8 +27,9 @@ public partial class Home : System.Web.UI.Page
         StreamReader sr = new StreamReader(Server.MapPath("Def.txt"));
         read = sr.ReadToEnd();
         sr.Close();
-        // The connection opens on every request and is used by each query in the page. The state
-        // check avoids opening twice if Page_Load is reached with the connection already open.
+        // The connection opens on every request, is used by each query in the page and is closed
+        // in Page_Unload. The state check avoids opening twice if Page_Load is reached with the
+        // connection already open.
         con.ConnectionString = System.Configuration.ConfigurationManager.ConnectionStrings["con"].ToString();
         if (con.State == ConnectionState.Closed)
             con.Open();
@@ -42,6 +43,10 @@ public partial class Home : System.Web.UI.Page
             rbtn3.Checked=true;
         }
 
+    }
+    protected void Page_Unload(object sender, EventArgs e)
+    {
+        con.Close();
     }
     private void CreateDirectory()
     {

@@ -46,6 +46,7 @@ while (true)
 
 void Serve(TcpClient client)
 {
+    client.NoDelay = true; // a reply goes out in two writes: header, then body
     using var stream = client.GetStream();
     try
     {
