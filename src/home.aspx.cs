@@ -131,7 +131,9 @@ public partial class Home : System.Web.UI.Page
     private void PK_ColumnName()
     {
         SqlCommand cmd = new SqlCommand();
-        cmd.CommandText = "select * from   INFORMATION_SCHEMA.CONSTRAINT_COLUMN_USAGE  where  table_name=@table_name";
+        // The view also lists foreign key, unique and check constraint columns, so only the rows of
+        // the table's primary key constraint are read.
+        cmd.CommandText = "select * from   INFORMATION_SCHEMA.CONSTRAINT_COLUMN_USAGE  where  table_name=@table_name and constraint_name in (select constraint_name from INFORMATION_SCHEMA.TABLE_CONSTRAINTS where table_name=@table_name and constraint_type='PRIMARY KEY')";
         cmd.Parameters.AddWithValue("@table_name", ddlTable.SelectedItem.Text);
         cmd.CommandType = System.Data.CommandType.Text;
         cmd.Connection = con;
@@ -141,9 +143,8 @@ public partial class Home : System.Web.UI.Page
         da.Fill(ds1);
         if (ds1.Tables[0].Rows.Count > 0)
         {
-            // Only the first constraint column is kept. A table with a composite key, or with
-            // other constraints listed in CONSTRAINT_COLUMN_USAGE, yields just one column name
-            // here. The order of the view's rows decides which one.
+            // Only the first key column is kept. A table with a composite key yields just one
+            // column name here. The order of the view's rows decides which one.
             ViewState["pk"] = ds1.Tables[0].Rows[0]["column_name"].ToString();
         }
         else

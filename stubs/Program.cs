@@ -2,7 +2,8 @@
 // System.Data.SqlClient. It answers PRELOGIN (no encryption), LOGIN7, SQL batches and RPC sp_executesql with
 // NVARCHAR parameters, and hands the SQL on as it is to an in-memory SQLite database loaded from a schema
 // script of CREATE TABLE statements. The catalog the page reads (sys.tables, INFORMATION_SCHEMA.COLUMNS,
-// INFORMATION_SCHEMA.CONSTRAINT_COLUMN_USAGE) is filled from SQLite's own. Logins are not checked.
+// INFORMATION_SCHEMA.CONSTRAINT_COLUMN_USAGE with foreign keys listed before primary keys, and
+// INFORMATION_SCHEMA.TABLE_CONSTRAINTS) is filled from SQLite's own. Logins are not checked.
 // Usage: dotnet SqlServerStub.dll <schema.sql> [port]   (port 1433 by default)
 using System.Net;
 using System.Net.Sockets;
@@ -15,14 +16,22 @@ const string Catalog = """
     CREATE TABLE sys.tables (name TEXT, object_id INTEGER);
     CREATE TABLE INFORMATION_SCHEMA.COLUMNS (table_name TEXT, column_name TEXT, data_type TEXT, is_nullable TEXT);
     CREATE TABLE INFORMATION_SCHEMA.CONSTRAINT_COLUMN_USAGE (table_name TEXT, column_name TEXT, constraint_name TEXT);
+    CREATE TABLE INFORMATION_SCHEMA.TABLE_CONSTRAINTS (table_name TEXT, constraint_name TEXT, constraint_type TEXT);
     INSERT INTO sys.tables SELECT name, rowid FROM main.sqlite_master WHERE type = 'table' AND name NOT LIKE 'sqlite%';
     INSERT INTO INFORMATION_SCHEMA.COLUMNS
       SELECT t.name, c.name, lower(trim(substr(c.type, 1, instr(c.type || '(', '(') - 1))),
              CASE WHEN c."notnull" OR c.pk THEN 'NO' ELSE 'YES' END
       FROM sys.tables t, pragma_table_info(t.name) c ORDER BY t.object_id, c.cid;
     INSERT INTO INFORMATION_SCHEMA.CONSTRAINT_COLUMN_USAGE
+      SELECT t.name, f."from", 'FK_' || t.name || '_' || f.id FROM sys.tables t, pragma_foreign_key_list(t.name) f
+      ORDER BY t.object_id, f.id, f.seq;
+    INSERT INTO INFORMATION_SCHEMA.TABLE_CONSTRAINTS
+      SELECT DISTINCT table_name, constraint_name, 'FOREIGN KEY' FROM INFORMATION_SCHEMA.CONSTRAINT_COLUMN_USAGE;
+    INSERT INTO INFORMATION_SCHEMA.CONSTRAINT_COLUMN_USAGE
       SELECT t.name, c.name, 'PK_' || t.name FROM sys.tables t, pragma_table_info(t.name) c
       WHERE c.pk > 0 ORDER BY t.object_id, c.pk;
+    INSERT INTO INFORMATION_SCHEMA.TABLE_CONSTRAINTS
+      SELECT t.name, 'PK_' || t.name, 'PRIMARY KEY' FROM sys.tables t WHERE EXISTS (SELECT 1 FROM pragma_table_info(t.name) WHERE pk > 0);
     """;
 byte[] collation = [0x09, 0x04, 0xD0, 0x00, 0x34]; // Latin1_General, case-insensitive
 const int PacketSize = 4096;
