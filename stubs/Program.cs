@@ -25,13 +25,12 @@ const string Catalog = """
     INSERT INTO INFORMATION_SCHEMA.CONSTRAINT_COLUMN_USAGE
       SELECT t.name, f."from", 'FK_' || t.name || '_' || f.id FROM sys.tables t, pragma_foreign_key_list(t.name) f
       ORDER BY t.object_id, f.id, f.seq;
-    INSERT INTO INFORMATION_SCHEMA.TABLE_CONSTRAINTS
-      SELECT DISTINCT table_name, constraint_name, 'FOREIGN KEY' FROM INFORMATION_SCHEMA.CONSTRAINT_COLUMN_USAGE;
     INSERT INTO INFORMATION_SCHEMA.CONSTRAINT_COLUMN_USAGE
       SELECT t.name, c.name, 'PK_' || t.name FROM sys.tables t, pragma_table_info(t.name) c
       WHERE c.pk > 0 ORDER BY t.object_id, c.pk;
     INSERT INTO INFORMATION_SCHEMA.TABLE_CONSTRAINTS
-      SELECT t.name, 'PK_' || t.name, 'PRIMARY KEY' FROM sys.tables t WHERE EXISTS (SELECT 1 FROM pragma_table_info(t.name) WHERE pk > 0);
+      SELECT DISTINCT table_name, constraint_name, CASE WHEN constraint_name LIKE 'PK!_%' ESCAPE '!' THEN 'PRIMARY KEY' ELSE 'FOREIGN KEY' END
+      FROM INFORMATION_SCHEMA.CONSTRAINT_COLUMN_USAGE;
     """;
 byte[] collation = [0x09, 0x04, 0xD0, 0x00, 0x34]; // Latin1_General, case-insensitive
 const int PacketSize = 4096;
