@@ -220,7 +220,7 @@ public partial class Home : System.Web.UI.Page
                 sb.Append("        SqlHelper.ExecuteNonQuery(ConnectionString, System.Data.CommandType.StoredProcedure," + char.ConvertFromUtf32(34) + "spInsert" + char.ConvertFromUtf32(34) + ", parm);\r\n");
                 // Rows.Count - 1 is the index of that last parameter; with 5 columns it is
                 // parm[4].
-                sb.Append("        return System.Convert.ToInt32(parm[" + Convert.ToString(Convert.ToInt32(ds.Tables[0].Rows.Count) - 1) + "].Value);\r\n");
+                sb.Append("        return System.Convert.ToInt32(parm[" + (ds.Tables[0].Rows.Count - 1) + "].Value);\r\n");
 
             }
         }
@@ -247,7 +247,7 @@ public partial class Home : System.Web.UI.Page
             {
                 sb.Append("        parm[" + i + "].Direction = ParameterDirection.InputOutput;\r\n");
                 sb.Append("        SqlHelper.ExecuteNonQuery(ConnectionString, System.Data.CommandType.StoredProcedure," + char.ConvertFromUtf32(34) + "spUpdate" + char.ConvertFromUtf32(34) + ", parm);\r\n");
-                sb.Append("        return System.Convert.ToInt32(parm[" + Convert.ToString(Convert.ToInt32(ds.Tables[0].Rows.Count) - 1) + "].Value);\r\n");
+                sb.Append("        return System.Convert.ToInt32(parm[" + (ds.Tables[0].Rows.Count - 1) + "].Value);\r\n");
 
             }
         }
@@ -612,7 +612,7 @@ public partial class Home : System.Web.UI.Page
             {
                 sb.Append("        parm[" + i + "].Direction = ParameterDirection.InputOutput;\r\n");
                 sb.Append("        SqlHelper.ExecuteNonQuery(ConnectionString, System.Data.CommandType.StoredProcedure," + char.ConvertFromUtf32(34) + "spInsert" + char.ConvertFromUtf32(34) + ", parm);\r\n");
-                sb.Append("        return System.Convert.ToInt32(parm[" + Convert.ToString(Convert.ToInt32(ds.Tables[0].Rows.Count) - 1) + "].Value);\r\n");
+                sb.Append("        return System.Convert.ToInt32(parm[" + (ds.Tables[0].Rows.Count - 1) + "].Value);\r\n");
 
             }
         }
@@ -637,7 +637,7 @@ public partial class Home : System.Web.UI.Page
             {
                 sb.Append("        parm[" + i + "].Direction = ParameterDirection.InputOutput;\r\n");
                 sb.Append("        SqlHelper.ExecuteNonQuery(ConnectionString, System.Data.CommandType.StoredProcedure," + char.ConvertFromUtf32(34) + "spUpdate" + char.ConvertFromUtf32(34) + ", parm);\r\n");
-                sb.Append("        return System.Convert.ToInt32(parm[" + Convert.ToString(Convert.ToInt32(ds.Tables[0].Rows.Count) - 1) + "].Value);\r\n");
+                sb.Append("        return System.Convert.ToInt32(parm[" + (ds.Tables[0].Rows.Count - 1) + "].Value);\r\n");
 
             }
         }
